@@ -23,6 +23,7 @@ public class Game : SingletonMonobehaviour<Game>
     private void Start()
     {
         Events.SpeedUp += OnSpeedUp;
+        Events.GameStarted?.Invoke();
     }
 
     protected override void OnDestroy()
@@ -41,6 +42,8 @@ public class Game : SingletonMonobehaviour<Game>
     {
         if (Input.GetKeyDown(KeyCode.R))
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+        if (Input.GetKeyDown(KeyCode.Space))
+            Events.SpeedUp?.Invoke();
     }
 
     public async void Win()

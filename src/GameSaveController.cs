@@ -1,4 +1,3 @@
-using DG.Tweening.Core;
 using UnityEngine;
 
 public class GameSaveController : SingletonMonobehaviour<GameSaveController>

@@ -1,0 +1,8 @@
+public enum ItemType
+{
+    None,
+    Bucket,
+    BucketWater,
+    BucketHotWater,
+    Gun
+}

@@ -1,0 +1,14 @@
+public enum ScenarioActionType
+{
+    MoveToAnchor,
+    PlayAnimation,
+    SetWalkAnimation,
+    Wait,
+    PlaySound,
+    Interact,
+    PickUpItem,
+    DropItem,
+    ThrowItem,
+    FireSucceed,
+    FireFailed
+}

@@ -1,0 +1,7 @@
+public enum ScenarioConditionType
+{
+    AnchorReachable,
+    FlagRegistered,
+    HasItem,
+    CanInteract
+}

@@ -1,0 +1,5 @@
+public enum WorldFlagType
+{
+    HotBath,
+    GunThrowed
+}

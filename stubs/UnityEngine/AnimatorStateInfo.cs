@@ -1,0 +1,17 @@
+// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal AnimatorStateInfo(int shortNameHash, float length, float speed)
+        {
+            this.shortNameHash = shortNameHash;
+            this.length = length;
+            this.speed = speed;
+        }
+
+        public int shortNameHash { get; }
+        public float length { get; }
+        public float speed { get; }
+    }
+}

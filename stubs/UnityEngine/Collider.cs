@@ -1,0 +1,8 @@
+// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+namespace UnityEngine
+{
+    public abstract class Collider : Component
+    {
+        public abstract Bounds bounds { get; }
+    }
+}

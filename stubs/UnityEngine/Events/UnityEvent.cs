@@ -1,0 +1,14 @@
+// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+using System;
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+        private Action _listeners;
+
+        public void AddListener(Action call) => _listeners += call;
+
+        public void Invoke() => _listeners?.Invoke();
+    }
+}
