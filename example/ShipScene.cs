@@ -24,14 +24,12 @@ public static class ShipScene
         Add<WorldAnchor>(Create("deck", Vector3.zero, anchors.transform));
         var bathPosition = new Vector3(-8f, 0f, 1f);
         Add<WorldAnchor>(Create("bath", bathPosition, anchors.transform));
-        GameObject bath = Create("bath", bathPosition, interactables.transform);
-        Add<Bath>(bath, "_hotBath", Create("HotBath", bathPosition, bath.transform));
+        BuildBath(bathPosition, interactables.transform);
         for (int i = 1; i <= 3; i++)
         {
             var position = new Vector3(2f + 2f * i, 0f, -1f);
             Add<WorldAnchor>(Create("cannon" + i, position, anchors.transform));
-            GameObject cannon = Create("cannon" + i, position, interactables.transform);
-            Add<Cannon>(cannon, "_animator", cannon.AddComponent<Animator>());
+            BuildCannon("cannon" + i, position, interactables.transform);
         }
 
         Add<CharacterScenarioRunner>(sailor.gameObject,
@@ -43,22 +41,38 @@ public static class ShipScene
             "_anchorRegistry", anchors,
             "_interactableRegistry", interactables);
 
-        GameObject door = Create("Door", new Vector3(-4f, 0f, 0f));
-        Add<Doors>(door,
-            "_doorPart1", Create("LeafLeft", new Vector3(-4.5f, 0f, 0f), door.transform).transform,
-            "_doorPart2", Create("LeafRight", new Vector3(-3.5f, 0f, 0f), door.transform).transform,
-            "_doorPosition", door.transform);
-
+        BuildDoor(new Vector3(-4f, 0f, 0f));
         GameObject ship = Create("OtherShip", new Vector3(20f, 0f, 10f));
-        Add<AnotherShip>(ship, "_animator", ship.AddComponent<Animator>());
+        Add<AnotherShip>(ship, "_animator", Add<Animator>(ship));
         GameObject camera = Create("Main Camera", new Vector3(0f, 1f, -10f));
-        camera.AddComponent<Camera>();
+        Add<Camera>(camera);
         Add<CameraFollow>(camera, "_target", sailor.transform);
 
         BuildSound();
         Add<WorldFlagsRegistry>(Create("WorldFlags", Vector3.zero));
         Add<GameSaveController>(Create("GameSave", Vector3.zero));
         Add<Game>(Create("Game", Vector3.zero), "_winPrefab", Placeholder("WinScreen"), "_losePrefab", Placeholder("LoseScreen"));
+    }
+
+    public static Bath BuildBath(Vector3 position, Transform parent)
+    {
+        GameObject bath = Create("bath", position, parent);
+        return Add<Bath>(bath, "_hotBath", Create("HotBath", position, bath.transform));
+    }
+
+    public static Cannon BuildCannon(string name, Vector3 position, Transform parent)
+    {
+        GameObject cannon = Create(name, position, parent);
+        return Add<Cannon>(cannon, "_animator", Add<Animator>(cannon));
+    }
+
+    public static Doors BuildDoor(Vector3 position)
+    {
+        GameObject door = Create("Door", position);
+        return Add<Doors>(door,
+            "_doorPart1", Create("LeafLeft", position + new Vector3(-0.5f, 0f), door.transform).transform,
+            "_doorPart2", Create("LeafRight", position + new Vector3(0.5f, 0f), door.transform).transform,
+            "_doorPosition", door.transform);
     }
 
     public static void BuildSound()

@@ -1,4 +1,4 @@
-// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+// Stand-in for the engine (Unity), not the engine itself; see README.
 // As in the engine, an awaited continuation is posted to the frame loop's thread and runs at the next frame.
 using System;
 using System.Collections.Concurrent;

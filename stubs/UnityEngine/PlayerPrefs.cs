@@ -1,4 +1,4 @@
-// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+// Stand-in for the engine (Unity), not the engine itself; see README.
 // Kept in one file outside the repository (PLAYERPREFS_FILE, else the user's local data folder):
 // read at first use, written on Save and on quit.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the engine (Unity): a plain replacement written from the game's calls; see README.
+// Stand-in for the engine (Unity), not the engine itself; see README.
 namespace UnityEngine.UI
 {
     // No renderer: the text that a person would see is printed.
