@@ -72,6 +72,16 @@ public static class Play
         return locker;
     }
 
+    public static void InOrder(string log, params string[] lines)
+    {
+        int position = 0;
+        foreach (string line in lines)
+        {
+            position = log.IndexOf(line, position, StringComparison.Ordinal);
+            Assert.True(position >= 0, $"'{line}' missing or out of order in:\n{log}");
+        }
+    }
+
     private static IEnumerator Then(IEnumerator routine, Action after)
     {
         yield return routine;
