@@ -59,7 +59,7 @@ public class SoundManager : SingletonMonobehaviour<SoundManager>
 
     private static void StoreVolume(string key, float volume)
     {
-        PlayerPrefsWrapper.SetFloat(key, Mathf.Clamp01(volume));
+        PlayerPrefsWrapper.SetFloat(key, volume);
         PlayerPrefsWrapper.Save();
     }
 

@@ -35,10 +35,7 @@ namespace UnityEngine
             if (wasActive == activeInHierarchy || EngineHost.Loading)
                 return;
 
-            if (value)
-                Activate();
-            else
-                Deactivate();
+            SetHierarchyActive(value);
         }
 
         public T AddComponent<T>() where T : Component
@@ -63,22 +60,20 @@ namespace UnityEngine
             return component;
         }
 
-        internal void Activate()
+        // Awake and OnEnable, or OnDisable, for its components and its active children's.
+        internal void SetHierarchyActive(bool active)
         {
             foreach (Component component in Components.ToArray())
-                component.Activate();
-            foreach (Transform child in transform.Children.ToArray())
-                if (child.gameObject.activeSelf)
-                    child.gameObject.Activate();
-        }
+            {
+                if (active)
+                    component.Activate();
+                else
+                    component.Deactivate();
+            }
 
-        internal void Deactivate()
-        {
-            foreach (Component component in Components.ToArray())
-                component.Deactivate();
             foreach (Transform child in transform.Children.ToArray())
                 if (child.gameObject.activeSelf)
-                    child.gameObject.Deactivate();
+                    child.gameObject.SetHierarchyActive(active);
         }
 
         internal GameObject Clone(Transform parent)

@@ -22,7 +22,7 @@ namespace UnityEngine
             clone.transform.rotation = rotation;
             Debug.Log("Instantiated " + clone.name);
             if (clone.activeSelf)
-                clone.Activate();
+                clone.SetHierarchyActive(true);
             return clone;
         }
 
