@@ -32,7 +32,7 @@ public class SoundManager : SingletonMonobehaviour<SoundManager>
 
         Instance._musicSource.clip = clip;
         Instance._musicSource.loop = true;
-        Instance._musicSource.volume = GetMusicVolume() * GetMasterVolume();
+        ApplyMusicVolume();
         Instance._musicSource.Play();
     }
 
