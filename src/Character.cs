@@ -87,6 +87,7 @@ public class Character : MonoBehaviour
 
         _heldItem = ItemType.None;
         _itemsVisual.HideItems();
+        PlayAnimation(GetIdleAnimation());
 
         return true;
     }
@@ -249,7 +250,11 @@ public class Character : MonoBehaviour
         StopMovement();
         LastMovementWasBlocked = false;
         _pendingInteractable = pendingInteractable;
-        _moveCoroutine = StartCoroutine(RunMoveAlongPath(waypoints));
+        Coroutine moveCoroutine = StartCoroutine(RunMoveAlongPath(waypoints));
+        // A path that ends at once has already run its interaction, which may have stored a newer
+        // movement.
+        if (_moveCoroutine == null)
+            _moveCoroutine = moveCoroutine;
     }
 
     /// <summary>

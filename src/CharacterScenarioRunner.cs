@@ -18,6 +18,7 @@ public class CharacterScenarioRunner : MonoBehaviour
  
     private Coroutine _runCoroutine;
     private bool _useFinishScenarios;
+    private bool _dependenciesAssigned;
 
     private void Awake()
     {
@@ -25,8 +26,18 @@ public class CharacterScenarioRunner : MonoBehaviour
         {
             _character = GetComponent<Character>();
         }
+    }
 
+    /// <summary>
+    /// OnDisable unsubscribes both handlers, so each enable subscribes again; SpeedUp only once Start
+    /// has found every dependency assigned.
+    /// </summary>
+    private void OnEnable()
+    {
         Events.GameStarted += OnGameStarted;
+
+        if (_dependenciesAssigned)
+            Events.SpeedUp += OnSpeedUp;
     }
 
     private void Start()
@@ -57,6 +68,7 @@ public class CharacterScenarioRunner : MonoBehaviour
 
         // Subscribes only when every dependency is assigned, so a misconfigured runner never
         // switches to finishing scenarios.
+        _dependenciesAssigned = true;
         Events.SpeedUp += OnSpeedUp;
     }
 

@@ -23,7 +23,7 @@ public abstract class StateManager<T, StateCreator> where T : BaseState, new() w
                 // progress.
                 if (_state == null || _state.SaveVersion != GameVersion.SaveVersionParam)
                 {
-                    StateCreator stateResetter = new StateCreator();
+                    using StateCreator stateResetter = new StateCreator();
                     _state = stateResetter.Create();
                     // _state is already set, so WriteSave's State access does not recurse; storing
                     // now makes the next load match.

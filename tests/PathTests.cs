@@ -68,6 +68,29 @@ public class PathTests
         Play.Run(0.2f);
         Assert.Equal(stopped, walker.transform.position);
         Assert.InRange(stopped.x, 9.01f, 29f);
+
+        // A path that ends at once hands over to an interaction that walks on; that walk is stopped.
+        walker.MoveAlongPath(new List<Vector3>(), new WalkOn(new Vector3(0f, 9f, 9f)));
+        EngineHost.RunFrame();
+        walker.StopMovement();
+        stopped = walker.transform.position;
+        Play.Run(0.2f);
+        Assert.Equal(stopped, walker.transform.position);
+    }
+
+    private class WalkOn : IInteractable
+    {
+        private readonly Vector3 _target;
+
+        public WalkOn(Vector3 target) => _target = target;
+
+        public bool CanInteract(Character character) => true;
+
+        public bool Interact(Character character)
+        {
+            character.MoveAlongPath(new List<Vector3> { _target });
+            return true;
+        }
     }
 
     [Fact]

@@ -86,7 +86,12 @@ public class ScenarioTests
     public void SpaceSpeedsUp_AndTheNpcLeavesItsScenarioForTheFinishingSet()
     {
         LoadShip();
-        Play.Run(0.5f);
+        // A runner disabled and enabled again, before and after the game starts, still answers both events.
+        _runner.enabled = false;
+        _runner.enabled = true;
+        Assert.Contains("Animator Sailor: Action", Play.Run(0.5f));
+        _runner.enabled = false;
+        _runner.enabled = true;
         EngineHost.PressKey(KeyCode.Space);
 
         string log = Play.Until(() => !Interactable("cannon1").CanInteract(_sailor));
