@@ -17,12 +17,12 @@ public class SaveToFile<T> where T : class, new()
     public T Load ()
     {
         T t = default;
-        string encryptedData = PlayerPrefs.GetString(_fullName, string.Empty);
+        string json = PlayerPrefs.GetString(_fullName, string.Empty);
 
         // A missing or empty entry yields a fresh T; malformed JSON throws from JsonConvert.
-        if (!string.IsNullOrEmpty (encryptedData))
+        if (!string.IsNullOrEmpty (json))
         {
-            t = Deserialize (encryptedData);
+            t = Deserialize (json);
         }
         else
         {
