@@ -68,11 +68,11 @@ public static class PlayerPrefsWrapper
 
     public static void IncreaseInt(string key, int value = 1)
     {
-        var _key = WrapKey(key);
-        // Pass the raw key here, because GetInt wraps it again; passing _key would read
+        var wrappedKey = WrapKey(key);
+        // Pass the raw key here, because GetInt wraps it again; passing wrappedKey would read
         // "coins_save_01_save_01". A missing key counts as 0.
-        var val = PlayerPrefsWrapper.GetInt(key, 0);
-        PlayerPrefs.SetInt(_key, val + value);
+        var val = GetInt(key, 0);
+        PlayerPrefs.SetInt(wrappedKey, val + value);
     }
 
 
