@@ -18,8 +18,7 @@ public class AudioSourceVolume : MonoBehaviour
         {
             // Applied once at Start; later volume changes don't reach this source. E.g. sound 0.5
             // × master 0.8 gives 0.4.
-            float global_volume = SoundManager.GetSoundVolume() * SoundManager.GetMasterVolume();
-            audioSource.volume = global_volume;
+            audioSource.volume = SoundManager.GetSoundVolume() * SoundManager.GetMasterVolume();
         }
     }
 }
@@ -88,9 +87,9 @@ public class MusicButtons : MonoBehaviour
     private void Start()
     {
         // Above 0 shows On, below 1 shows Off; a value between, e.g. 0.5, shows both.
-        float pos = SoundManager.GetMusicVolume();
-        _buttonOn.gameObject.SetActive(pos > 0);
-        _buttonOff.gameObject.SetActive(pos < 1);
+        float volume = SoundManager.GetMusicVolume();
+        _buttonOn.gameObject.SetActive(volume > 0);
+        _buttonOff.gameObject.SetActive(volume < 1);
 
         _buttonOn.onClick.AddListener(ButtonOnClick);
         _buttonOff.onClick.AddListener(ButtonOffClick);
@@ -135,9 +134,9 @@ public class SoundButtons : MonoBehaviour
     [SerializeField] private Button _buttonOff;
     private void Start()
     {
-        float pos = SoundManager.GetSoundVolume();
-        _buttonOn.gameObject.SetActive(pos > 0);
-        _buttonOff.gameObject.SetActive(pos < 1);
+        float volume = SoundManager.GetSoundVolume();
+        _buttonOn.gameObject.SetActive(volume > 0);
+        _buttonOff.gameObject.SetActive(volume < 1);
 
         _buttonOn.onClick.AddListener(ButtonOnClick);
         _buttonOff.onClick.AddListener(ButtonOffClick);
