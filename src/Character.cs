@@ -406,7 +406,7 @@ public class Character : MonoBehaviour
                 // Проверяем, не заблокирован ли уже путь из текущей позиции (например, остановились у блокированной точки).
                 if (PathLockerUtility.IsPathBlocked(transform.position, target))
                 {
-                        LastMovementWasBlocked = true;
+                    LastMovementWasBlocked = true;
                     FinishMovement();
                     yield break;
                 }

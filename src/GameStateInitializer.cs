@@ -8,8 +8,7 @@ public class GameStateInitializer : BaseStateInitializer<GameState>
         // Fixed stage count, so stage indices outside 0..39 throw in GameSave lookups.
         for (int i = 0; i < 40; i++)
         {
-            GameState.StageState stageState = new GameState.StageState();
-            state.Stages.Add(stageState);
+            state.Stages.Add(new GameState.StageState());
         }
         return state;
     }
